@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class CoinText : MonoBehaviour {
+
+    /// <summary>
+    /// Cached once in Awake; needs a Text on this GameObject.
+    /// </summary>
+    private Text coinText;
+
+    void Awake () {
+    coinText = GetComponent<Text>();
+    }
+
+    void Start () {
+
+    }
+
+    void Update () {
+
+	}
+}
