@@ -17,6 +17,6 @@ public class CoinText : MonoBehaviour {
     }
 
     void Update () {
-
+        coinText.text = PlayerPrefs.GetInt("SPECIALPOINTS").ToString();
 	}
 }

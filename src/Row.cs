@@ -125,7 +125,7 @@ public class Row : MonoBehaviour
 		bool flag = false;
 		foreach (RowObject rowObject in rowObjects)
 		{
-			if (rowObject.objectType == RowObject.RowObjectType.Brick)
+			if (rowObject.objectType == RowObject.ObjectType.BRICK)
 			{
 				flag = true;
 			}
