@@ -122,7 +122,9 @@ namespace UnityEngine.UI
 	public class Image : Graphic
 	{
 		public Sprite sprite;
-		public float fillAmount = 1f;
+		float fill = 1f;
+		/// <summary>Kept between 0 and 1.</summary>
+		public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
 	}
 	public class Button : Behaviour
 	{

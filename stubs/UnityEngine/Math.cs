@@ -231,7 +231,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random rng = new System.Random();
+		static System.Random rng = new System.Random(0);
 		public static void InitState(int seed) { rng = new System.Random(seed); }
 		/// <summary>The int form leaves out max; the float form includes it.</summary>
 		public static int Range(int min, int max) => min >= max ? min : rng.Next(min, max);

@@ -229,7 +229,7 @@ namespace UnityEngine
 				bool engine = k.Assembly == typeof(Object).Assembly;
 				foreach (FieldInfo f in k.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized || f.IsInitOnly) continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly) continue;
 					if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
