@@ -26,12 +26,6 @@ public class MenuTests : SceneTest
 
 	static bool Logged(string start) => Host.Logs.Any(l => l.StartsWith(start));
 
-	static void Play()
-	{
-		Menu.OnPlayButtonClick();
-		Host.RunFrames(1);
-	}
-
 	[Fact]
 	public void SuperRushRollsTwentyToFiftyBallsThenStartsRushRound()
 	{

@@ -30,23 +30,10 @@ public class RoundTests : SceneTest
 	static float Step => RowsGenerator.instance.brickSideSize() + RowsGenerator.instance.spaceBetweenEachBrick;
 
 	/// Starts a round and empties its first row, keeping the row for the items the test puts.
-	static void Play()
+	static void PlayEmpty()
 	{
-		MainMenuGUI.instance.OnPlayButtonClick();
-		Host.RunFrames(1);
+		Play();
 		foreach (RowObject o in Rows[0].rowObjects.ToArray()) o.DestroySelf();
-	}
-
-	static GameObject Put(GameObject prefab, float x, float y)
-	{
-		Row row = Rows[0];
-		GameObject g = Object.Instantiate(prefab);
-		g.name = prefab.name;
-		g.transform.SetParent(row.transform);
-		g.transform.localScale = Vector3.one * RowsGenerator.instance.brickSideSize();
-		g.transform.position = new Vector3(x, y, 0);
-		row.rowObjects.Add(g.GetComponent<RowObject>());
-		return g;
 	}
 
 	static Brick Brk(float x, float y) => Put(RowsGenerator.instance.brickPrefab, x, y).GetComponent<Brick>();
@@ -70,7 +57,7 @@ public class RoundTests : SceneTest
 	[Fact]
 	public void AimTurnsPointerWithinLimitDrawsLineAndLightsBrick()
 	{
-		Play();
+		PlayEmpty();
 		Brick b = Brk(0, 2);
 		Transform aim = Pointer.instance.PointerObj;
 		Host.Press(new Vector2(2, -2.9f));
@@ -96,7 +83,7 @@ public class RoundTests : SceneTest
 	[Fact]
 	public void ReleaseShootsAmmosBallsAndGaugeRefillsBeforeNextDrag()
 	{
-		Play();
+		PlayEmpty();
 		Brk(-2.81f, 4.01f);
 		ShootHandler.instance.ammos = 3;
 		Aim(1, 0);
@@ -131,7 +118,7 @@ public class RoundTests : SceneTest
 	[Fact]
 	public void BallsBounceOffBricksWhichLoseLifeAndBreakForPoints()
 	{
-		Play();
+		PlayEmpty();
 		Brk(-2.81f, 4.01f);
 		ScoreHandler.instance.score = 2;
 		Brick b = Brk(0, 0);
@@ -157,7 +144,7 @@ public class RoundTests : SceneTest
 	[Fact]
 	public void BallsReturnThenRowsStepDownMarkedPickupsGoAndNewRowComes()
 	{
-		Play();
+		PlayEmpty();
 		Brick keep = Brk(-2.81f, 4.01f);
 		GameObject empty = RowsGenerator.instance.pickupPrefabs.Find(p => p.name == "Empty_block");
 		GameObject marked = Put(empty, 2.81f, 3.5f), kept = Put(empty, 1.87f, 3.5f);
@@ -186,7 +173,7 @@ public class RoundTests : SceneTest
 	[Fact]
 	public void BallStuckInBottomTriggerGoesAfterThreeSeconds()
 	{
-		Play();
+		PlayEmpty();
 		Brk(-2.81f, 4.01f);
 		Ball b = Spawn(-1, -4.6f, new Vector2(0.5f, 0));
 		Wait(2.9f);
@@ -199,7 +186,7 @@ public class RoundTests : SceneTest
 	[Fact]
 	public void RowsSlideAfterFirstShotAndBoundAddsRowsAsTheyGo()
 	{
-		Play();
+		PlayEmpty();
 		Brick keep = Brk(-2.81f, 4.01f);
 		float y = keep.transform.position.y;
 		Wait(1);
@@ -217,7 +204,7 @@ public class RoundTests : SceneTest
 	[Fact]
 	public void BrickOnGameOverLineOffersOneMoreChanceAndContinueClearsLowItems()
 	{
-		Play();
+		PlayEmpty();
 		Brick high = Brk(-2.81f, 3.5f), low = Brk(0, 1);
 		GameObject plus = Put(RowsGenerator.instance.pickupPrefabs.Find(p => p.name == "PlusBonus"), -1, 1);
 		Brick line = Brk(2.81f, -3.2f);
@@ -244,7 +231,7 @@ public class RoundTests : SceneTest
 		PlayerPrefs.SetInt("HIGHSCORE", 10);
 		SceneBuilder.Build();
 		Host.RunFrames(1);
-		Play();
+		PlayEmpty();
 		Brk(-2.81f, 4.01f);
 		Brk(0, 0);
 		Aim(0, 0);
@@ -298,7 +285,7 @@ public class RoundTests : SceneTest
 	[Fact]
 	public void CannonFiresAgainOnceHalfTheBallsAreBack()
 	{
-		Play();
+		PlayEmpty();
 		Brk(-2.81f, 4.01f);
 		CanonClock c = CanonClock.Instance;
 		ShootHandler.instance.ammos = ShootHandler.instance.BallLoopAmount = 4;
@@ -327,7 +314,7 @@ public class RoundTests : SceneTest
 	[Fact]
 	public void BallBelowCannonReturnsOnlyAfterItHitSomething()
 	{
-		Play();
+		PlayEmpty();
 		Brk(-2.81f, 4.01f);
 		Ball b = Spawn(-1.5f, -4.5f, new Vector2(-4, 0));
 		Wait(0.2f);

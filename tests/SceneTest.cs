@@ -36,5 +36,24 @@ public abstract class SceneTest
 		Host.RunFrames(1);
 	}
 
+	protected static void Play()
+	{
+		MainMenuGUI.instance.OnPlayButtonClick();
+		Host.RunFrames(1);
+	}
+
+	/// A copy of a row item prefab in a row (the top one by default) at world x,y, as RowsGenerator adds them.
+	protected static GameObject Put(GameObject prefab, float x, float y, Row row = null)
+	{
+		row = row ?? Rows[0];
+		GameObject g = Object.Instantiate(prefab);
+		g.name = prefab.name;
+		g.transform.SetParent(row.transform);
+		g.transform.localScale = Vector3.one * RowsGenerator.instance.brickSideSize();
+		g.transform.position = new Vector3(x, y, 0);
+		row.rowObjects.Add(g.GetComponent<RowObject>());
+		return g;
+	}
+
 	protected static Row[] Rows => RowsManager.instance.rows.Where(r => r).OrderByDescending(r => r.transform.position.y).ToArray();
 }

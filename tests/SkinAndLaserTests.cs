@@ -4,12 +4,6 @@ using Xunit;
 
 public class SkinAndLaserTests : SceneTest
 {
-	static void Play()
-	{
-		MainMenuGUI.instance.OnPlayButtonClick();
-		Host.RunFrames(1);
-	}
-
 	static void Use(string skin)
 	{
 		ShopHandler.instance.OnShopItemClick(ShopHandler.instance.shopItems.FindIndex(s => s.name == skin));
@@ -20,18 +14,6 @@ public class SkinAndLaserTests : SceneTest
 	{
 		foreach (RowObject o in Rows[0].rowObjects.ToList()) o.DestroySelf();
 		B(-2.8f, 3.5f, 999);
-	}
-
-	static GameObject Put(GameObject prefab, float x, float y)
-	{
-		Row row = Rows[0];
-		GameObject g = Object.Instantiate(prefab);
-		g.name = prefab.name;
-		g.transform.SetParent(row.transform);
-		g.transform.localScale = Vector3.one * RowsGenerator.instance.brickSideSize();
-		g.transform.position = new Vector3(x, y, 0);
-		row.rowObjects.Add(g.GetComponent<RowObject>());
-		return g;
 	}
 
 	/// BigBrickLife, set before Start, wins over the life from the score.
