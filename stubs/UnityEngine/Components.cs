@@ -30,7 +30,6 @@ namespace UnityEngine
 		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
 		public void SetVertexCount(int count) => positionCount = count;
 		public void SetPosition(int index, Vector3 position) => points[index] = position;
-		public Vector3 GetPosition(int index) => points[index];
 	}
 
 	public class TextMesh : Component
@@ -75,7 +74,6 @@ namespace UnityEngine
 		[NonSerialized] readonly HashSet<string> triggers = new HashSet<string>();
 		[NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		public void SetTrigger(string name) => triggers.Add(name);
-		public void ResetTrigger(string name) => triggers.Remove(name);
 		public bool HasTrigger(string name) => triggers.Contains(name);
 		public void SetBool(string name, bool value) => bools[name] = value;
 		public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;

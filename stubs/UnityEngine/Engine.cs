@@ -14,10 +14,8 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float deltaTime => FrameTime * timeScale;
 		public static float fixedDeltaTime => FrameTime;
-		public static float unscaledDeltaTime => FrameTime;
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
-		public static float realtimeSinceStartup => unscaledTime;
 		public static int frameCount { get; private set; }
 		internal static void BeginFrame() { frameCount++; time += deltaTime; unscaledTime += FrameTime; }
 		internal static void Clear() { timeScale = 1f; time = 0f; unscaledTime = 0f; frameCount = 0; }
@@ -27,21 +25,19 @@ namespace UnityEngine
 	{
 		public static bool multiTouchEnabled;
 		public static Vector3 mousePosition { get; internal set; }
-		static bool held, pressPending, releasePending, down, up;
+		static bool pressPending, releasePending, down, up;
 		public static bool GetMouseButtonDown(int button) => button == 0 && down;
 		public static bool GetMouseButtonUp(int button) => button == 0 && up;
-		public static bool GetMouseButton(int button) => button == 0 && held;
-		internal static void Press(Vector3 screen) { mousePosition = screen; held = true; pressPending = true; }
-		internal static void Release() { held = false; releasePending = true; }
+		internal static void Press(Vector3 screen) { mousePosition = screen; pressPending = true; }
+		internal static void Release() => releasePending = true;
 		internal static void BeginFrame() { down = pressPending; up = releasePending; pressPending = releasePending = false; }
-		internal static void Clear() { held = pressPending = releasePending = down = up = false; mousePosition = Vector3.zero; }
+		internal static void Clear() { pressPending = releasePending = down = up = false; mousePosition = Vector3.zero; }
 	}
 
 	public static class Debug
 	{
 		static void Write(string line) { Host.Logs.Add(line); Console.WriteLine(line); }
 		public static void Log(object message) => Write(message?.ToString());
-		public static void LogWarning(object message) => Write("Warning: " + message);
 		public static void LogError(object message) => Write("Error: " + message);
 	}
 
@@ -56,16 +52,13 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) => values[key] = value;
 		public static void SetString(string key, string value) => values[key] = value;
 		public static bool HasKey(string key) => values.ContainsKey(key);
-		public static void DeleteKey(string key) => values.Remove(key);
 		public static void DeleteAll() => values.Clear();
-		public static void Save() { }
 	}
 
 	public static class Resources
 	{
 		/// <summary>The asset that the host registered under that name, or null.</summary>
 		public static Object Load(string path) => World.resources.TryGetValue(path, out Object o) ? o : null;
-		public static T Load<T>(string path) where T : Object => Load(path) as T;
 	}
 
 	public static class Screen

@@ -22,15 +22,13 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) => !Dead(o);
 		public override bool Equals(object o) => o is Object u ? this == u : o == null && IsDead;
 		public override int GetHashCode() => base.GetHashCode();
-		public int GetInstanceID() => base.GetHashCode();
 		public override string ToString() => name + " (" + GetType().Name + ")";
 
 		/// <summary>Takes effect at the end of the frame, or t scaled seconds later.</summary>
 		public static void Destroy(Object obj, float t = 0f) => World.ScheduleDestroy(obj, t);
-		public static T Instantiate<T>(T original) where T : Object => World.Instantiate(original, null, null, null, true);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => World.Instantiate(original, position, rotation, null, true);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => World.Instantiate(original, position, rotation, parent, true);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => World.Instantiate(original, null, null, parent, false);
+		/// <summary>A copy at the original's place.</summary>
+		public static T Instantiate<T>(T original) where T : Object => World.Instantiate(original, null, null);
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => World.Instantiate(original, position, rotation);
 	}
 
 	public sealed class GameObject : Object
@@ -41,7 +39,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] types)
 		{
 			this.name = name;
@@ -64,7 +61,6 @@ namespace UnityEngine
 			active = value;
 			World.Refresh(this);
 		}
-		public bool CompareTag(string t) => tag == t;
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type t)
@@ -81,16 +77,17 @@ namespace UnityEngine
 				if (!c.destroyed && t.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		public T GetComponentInChildren<T>(bool includeInactive = false)
+		/// <summary>On active objects only, this one first.</summary>
+		public T GetComponentInChildren<T>()
 		{
-			if (includeInactive || activeInHierarchy)
+			if (activeInHierarchy)
 			{
 				Component c = GetComponent(typeof(T));
 				if (c != null) return (T)(object)c;
 			}
 			foreach (Transform child in transform.children)
 			{
-				T found = child.gameObject.GetComponentInChildren<T>(includeInactive);
+				T found = child.gameObject.GetComponentInChildren<T>();
 				if (found != null) return found;
 			}
 			return default;
@@ -121,10 +118,9 @@ namespace UnityEngine
 		public Transform transform => go.transform;
 		public override string name { get => go.name; set => go.name = value; }
 		public string tag { get => go.tag; set => go.tag = value; }
-		public bool CompareTag(string t) => go.tag == t;
 		public T GetComponent<T>() => go.GetComponent<T>();
 		public Component GetComponent(Type t) => go.GetComponent(t);
-		public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
+		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
 		public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
 	}
 
@@ -170,13 +166,11 @@ namespace UnityEngine
 			return m == null ? null : World.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
 		}
 		public void StopCoroutine(string methodName) => World.StopCoroutines(this, methodName);
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 		public void StopAllCoroutines() => World.StopCoroutines(this, null);
 		public void Invoke(string methodName, float time) => World.AddInvoke(this, methodName, time, -1f);
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => World.AddInvoke(this, methodName, time, repeatRate);
 		public void CancelInvoke() => World.invokes.RemoveAll(i => i.owner == this);
 		public void CancelInvoke(string methodName) => World.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-		public bool IsInvoking(string methodName) => World.invokes.Exists(i => i.owner == this && i.method == methodName);
 	}
 
 	public class Transform : Component, IEnumerable
@@ -202,10 +196,9 @@ namespace UnityEngine
 		}
 		public Vector3 lossyScale => parentTransform == null ? localScl : Vector3.Scale(parentTransform.lossyScale, localScl);
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 up => rotation * Vector3.up;
 		public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
-		public Transform parent { get => parentTransform; set => SetParent(value); }
+		public Transform parent => parentTransform;
 		public Transform root { get { Transform t = this; while (t.parentTransform != null) t = t.parentTransform; return t; } }
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];

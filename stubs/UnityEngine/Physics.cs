@@ -52,7 +52,7 @@ namespace UnityEngine
 
 	public struct ContactPoint2D
 	{
-		public Vector2 point, normal;
+		public Vector2 point;
 	}
 
 	public class Collision2D
@@ -61,16 +61,13 @@ namespace UnityEngine
 		public ContactPoint2D[] contacts;
 		public GameObject gameObject => collider.gameObject;
 		public Transform transform => collider.transform;
-		public Rigidbody2D rigidbody => collider.attachedRigidbody;
 	}
 
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
-		public Vector2 point, normal;
+		public Vector2 point;
 		public float distance;
-		public Transform transform => collider != null ? collider.transform : null;
-		public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
 	}
 
 	public struct LayerMask
@@ -246,8 +243,8 @@ namespace UnityEngine
 					if (pushA) Bounce(ra, n, depth);
 					if (pushB) Bounce(rbb, -n, depth);
 					Vector2 pb = point, pa = point - n * depth;
-					Tell(a, stay ? "OnCollisionStay2D" : "OnCollisionEnter2D", new Collision2D { collider = b, contacts = new[] { new ContactPoint2D { point = pb, normal = n } } });
-					Tell(b, stay ? "OnCollisionStay2D" : "OnCollisionEnter2D", new Collision2D { collider = a, contacts = new[] { new ContactPoint2D { point = pa, normal = -n } } });
+					Tell(a, stay ? "OnCollisionStay2D" : "OnCollisionEnter2D", new Collision2D { collider = b, contacts = new[] { new ContactPoint2D { point = pb } } });
+					Tell(b, stay ? "OnCollisionStay2D" : "OnCollisionEnter2D", new Collision2D { collider = a, contacts = new[] { new ContactPoint2D { point = pa } } });
 				}
 			foreach (var pair in touching)
 				if (!now.ContainsKey(pair.Key) && !pair.Key.Item1.IsDead && !pair.Key.Item2.IsDead)

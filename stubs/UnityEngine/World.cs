@@ -176,7 +176,7 @@ namespace UnityEngine
 			objects.Remove(g);
 		}
 
-		internal static T Instantiate<T>(T original, Vector3? position, Quaternion? rotation, Transform parent, bool worldStays) where T : Object
+		internal static T Instantiate<T>(T original, Vector3? position, Quaternion? rotation) where T : Object
 		{
 			GameObject source = original is Component oc ? oc.gameObject : original as GameObject;
 			var map = new Dictionary<Object, Object>();
@@ -185,10 +185,8 @@ namespace UnityEngine
 			GameObject copy = CloneTree(source, map, pairs);
 			copy.name = source.name + "(Clone)";
 			foreach (var (from, to) in pairs) CopyFields(from, to, map);
-			Transform t = copy.transform;
-			if (parent != null) t.SetParent(parent, false);
-			if (position.HasValue) { t.position = position.Value; t.rotation = rotation.Value; }
-			else if (worldStays) { t.position = source.transform.position; t.rotation = source.transform.rotation; }
+			copy.transform.position = position ?? source.transform.position;
+			copy.transform.rotation = rotation ?? source.transform.rotation;
 			building--;
 			Refresh(copy);
 			return (T)map[original];
