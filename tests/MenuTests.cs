@@ -429,6 +429,20 @@ public class MenuTests : SceneTest
 		Assert.Equal("k", PlayerPrefs.GetString("save_branch_campaign"));
 	}
 
+	/// The missing keys are saved empty, so the prefs file still gets every key.
+	[Fact]
+	public void DeepLinkWithOnlyChannelKeepsEveryPrefInTheFile()
+	{
+		string path = System.IO.Path.GetTempFileName();
+		Program.Run(new[] { "--prefs", path, "--link", "{\"~channel\":\"twitter\"}", "wait", "1" });
+		PlayerPrefs.DeleteAll();
+		Host.LoadPrefs(path);
+		System.IO.File.Delete(path);
+		Assert.Equal("twitter", PlayerPrefs.GetString("channel"));
+		Assert.True(PlayerPrefs.HasKey("save_branch_campaign"));
+		Assert.Equal(100, PlayerPrefs.GetInt("TUTORIALSHOWN"));
+	}
+
 	[Fact]
 	public void WithoutDeepLinkErrorIsLoggedAndNothingSaved()
 	{

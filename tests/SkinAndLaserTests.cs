@@ -216,7 +216,7 @@ public class SkinAndLaserTests : SceneTest
 	{
 		Play();
 		Clear();
-		Brick b = B(0, 1, 500), aside = B(2, 1, 500);
+		Brick b = B(0, 1, 500), aside = B(0.94f, -2, 500), offLine = B(1.87f, 3, 500);
 		Shake();
 		Wait(1.6f);
 		Assert.True(GameManager.instance.RushLazerRun);
@@ -226,11 +226,16 @@ public class SkinAndLaserTests : SceneTest
 		Assert.Equal(500, aside.life);
 		Assert.True(GameManager.instance.RushHandObj.activeSelf);
 		Assert.Equal(100, PlayerPrefs.GetInt("RUSH_HAND_FIRST"));
-		Host.Press(new Vector2(2, 1));
+		// the beam turns toward the touch; then it hurts what lies along it, not an upright strip
+		Host.Press(new Vector2(0.94f, -2));
 		Host.RunFrames(10);
 		Assert.True(DragHandler.instance.isDragging);
 		Assert.False(GameManager.instance.RushHandObj.activeSelf);
-		Assert.True(aside.life < 500);
+		life = aside.life;
+		int offLife = offLine.life;
+		Host.RunFrames(10);
+		Assert.Equal(life - 10, aside.life);
+		Assert.Equal(offLife, offLine.life);
 		GameManager.instance.RushLazerStop();
 		GameManager.instance.RushLazerStart();
 		Host.RunFrames(2);

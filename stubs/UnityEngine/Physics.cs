@@ -41,6 +41,12 @@ namespace UnityEngine
 				return new Bounds(Center, new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), 0));
 			}
 		}
+		/// <summary>The box in its own turned frame, centred on zero.</summary>
+		internal Bounds Local => new Bounds(Vector3.zero, bounds.size);
+		internal Vector2 ToLocal(Vector2 p) => Quaternion.Inverse(transform.rotation) * (Vector3)(p - Center);
+		internal Vector2 Turn(Vector2 d) => transform.rotation * (Vector3)d;
+		/// <summary>Half the box's width along a world axis.</summary>
+		internal float Reach(Vector2 axis) => Math.Abs(Vector2.Dot(Turn(Vector2.right), axis)) * Local.extents.x + Math.Abs(Vector2.Dot(Turn(Vector2.up), axis)) * Local.extents.y;
 	}
 
 	public class CircleCollider2D : Collider2D
@@ -163,23 +169,37 @@ namespace UnityEngine
 				point = cb.Center + normal * cb.WorldRadius;
 				return true;
 			}
-			if (a is CircleCollider2D circle && b is BoxCollider2D)
-				return CircleBox(circle.Center, circle.WorldRadius, b.bounds, out normal, out depth, out point);
+			if (a is CircleCollider2D circle && b is BoxCollider2D box)
+				return CircleBox(circle, box, out normal, out depth, out point);
 			if (a is BoxCollider2D && b is CircleCollider2D c2)
 			{
-				bool hit = CircleBox(c2.Center, c2.WorldRadius, a.bounds, out normal, out depth, out point);
+				bool hit = CircleBox(c2, (BoxCollider2D)a, out normal, out depth, out point);
 				point -= normal * depth;
 				normal = -normal;
 				return hit;
 			}
-			Bounds x = a.bounds, y = b.bounds;
-			float ox = Math.Min(x.max.x, y.max.x) - Math.Max(x.min.x, y.min.x);
-			float oy = Math.Min(x.max.y, y.max.y) - Math.Max(x.min.y, y.min.y);
-			if (ox <= 0f || oy <= 0f) return false;
-			if (ox < oy) { depth = ox; normal = new Vector2(x.center.x >= y.center.x ? 1 : -1, 0); }
-			else { depth = oy; normal = new Vector2(0, x.center.y >= y.center.y ? 1 : -1); }
-			point = new Vector2(Mathf.Clamp(x.center.x, y.min.x, y.max.x), Mathf.Clamp(x.center.y, y.min.y, y.max.y));
+			// two boxes: the least overlap along the four sides' axes, up before right as for upright boxes
+			BoxCollider2D x = (BoxCollider2D)a, y = (BoxCollider2D)b;
+			depth = float.PositiveInfinity;
+			foreach (Vector2 axis in new[] { x.Turn(Vector2.up), x.Turn(Vector2.right), y.Turn(Vector2.up), y.Turn(Vector2.right) })
+			{
+				float cx = Vector2.Dot(x.Center, axis), cy = Vector2.Dot(y.Center, axis), rx = x.Reach(axis), ry = y.Reach(axis);
+				float o = Math.Min(cx + rx, cy + ry) - Math.Max(cx - rx, cy - ry);
+				if (o <= 0f) return false;
+				if (o < depth) { depth = o; normal = cx >= cy ? axis : -axis; }
+			}
+			Vector2 p = y.ToLocal(x.Center);
+			Bounds l = y.Local;
+			point = y.Center + y.Turn(new Vector2(Mathf.Clamp(p.x, l.min.x, l.max.x), Mathf.Clamp(p.y, l.min.y, l.max.y)));
 			return true;
+		}
+		/// <summary>Circle against a box, worked out in the box's turned frame.</summary>
+		static bool CircleBox(CircleCollider2D c, BoxCollider2D box, out Vector2 normal, out float depth, out Vector2 point)
+		{
+			bool hit = CircleBox(box.ToLocal(c.Center), c.WorldRadius, box.Local, out normal, out depth, out point);
+			normal = box.Turn(normal);
+			point = box.Center + box.Turn(point);
+			return hit;
 		}
 		static bool CircleBox(Vector2 c, float r, Bounds box, out Vector2 normal, out float depth, out Vector2 point)
 		{
