@@ -46,7 +46,11 @@ namespace UnityEngine
 		internal Vector2 ToLocal(Vector2 p) => Quaternion.Inverse(transform.rotation) * (Vector3)(p - Center);
 		internal Vector2 Turn(Vector2 d) => transform.rotation * (Vector3)d;
 		/// <summary>Half the box's width along a world axis.</summary>
-		internal float Reach(Vector2 axis) => Math.Abs(Vector2.Dot(Turn(Vector2.right), axis)) * Local.extents.x + Math.Abs(Vector2.Dot(Turn(Vector2.up), axis)) * Local.extents.y;
+		internal float Reach(Vector2 axis)
+		{
+			Vector3 e = bounds.extents;
+			return Math.Abs(Vector2.Dot(Turn(Vector2.right), axis)) * e.x + Math.Abs(Vector2.Dot(Turn(Vector2.up), axis)) * e.y;
+		}
 	}
 
 	public class CircleCollider2D : Collider2D
