@@ -272,7 +272,6 @@ public class GameManager : MonoBehaviour {
 				yield return new WaitForEndOfFrame ();
 
 			}
-			StopCoroutine ("RushLazerEffect");
 			IsRushLazer = false;
 			RushLazerRun = true;
 
@@ -294,6 +293,7 @@ public class GameManager : MonoBehaviour {
 			}
 			yield return new WaitForSeconds (2.5f);
 			GameBar.Instance.ElectroAnim.gameObject.SetActive (false);
+			StopCoroutine ("RushLazerEffect");
 			yield return new WaitForEndOfFrame ();
 
 		}

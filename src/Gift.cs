@@ -9,6 +9,7 @@ public class Gift : MonoBehaviour {
     RowObject rowObject;
 
     bool IsGiftDone;
+    bool IsDestroyStarted;
 
     // Use this for initialization
     protected void Start () {
@@ -90,6 +91,10 @@ public class Gift : MonoBehaviour {
 	/// </summary>
 	IEnumerator DestroyObject()
     {
+		// Several balls can hit before removal; only the first hit removes the gift.
+		if (IsDestroyStarted)
+			yield break;
+		IsDestroyStarted = true;
 		yield return new WaitForEndOfFrame();
 		yield return new WaitForFixedUpdate();
         InstantiateDestroyParticle();

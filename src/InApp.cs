@@ -25,7 +25,8 @@ public class InApp : MonoBehaviour {
         Time.timeScale = 0f;
     }
     void OnDisable () {
-
+        // Closing before the pause is due drops it, so play is not frozen behind a closed screen.
+        CancelInvoke ("StopTime");
     }
     public void Activate () { gameObject.SetActive (true); }
     public void Deactivate () { gameObject.SetActive (false); }

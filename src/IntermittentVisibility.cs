@@ -41,6 +41,8 @@ public class IntermittentVisibility : MonoBehaviour {
 	
 	void OnEnable ()
 	{	
+		// A disable in the hidden phase would otherwise leave the element hidden.
+		canvasRenderer.SetAlpha(originalAlpha);
 		StartCoroutine(StartEffect());
 	}
 }

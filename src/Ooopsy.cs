@@ -27,6 +27,7 @@ public class Ooopsy : MonoBehaviour {
         if (Time.timeScale == 0) {
             Time.timeScale = 1;
         }
+        CancelInvoke ("StopTime");
         SoundsManager.instance.PlayButtonAudio ();
         AnimatorInOut.SetTrigger ("Out");
         Invoke ("Deactivate", 0.7f);
@@ -35,6 +36,7 @@ public class Ooopsy : MonoBehaviour {
         if (Time.timeScale == 0) {
             Time.timeScale = 1;
         }
+        CancelInvoke ("StopTime");
         SoundsManager.instance.PlayButtonAudio ();
         // Hides at once without "Out"; the shop then pauses again on its own during play.
         Deactivate ();

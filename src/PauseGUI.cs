@@ -58,11 +58,12 @@ public class PauseGUI : MonoBehaviour
     }
     /// <summary>
     /// timeScale is restored first because Invoke runs on scaled time. At zero, the Deactivate call
-    /// 0.7 s later would never fire.
+    /// 0.7 s later would never fire. A StopTime still pending from opening is dropped.
     /// </summary>
     public void OnCloseButtonClick ()
     {
         Time.timeScale = 1;
+        CancelInvoke("StopTime");
         SoundsManager.instance.PlayButtonAudio ();
         AnimatorInOut.SetTrigger("Out");
         Invoke("Deactivate",0.7f);
@@ -84,6 +85,7 @@ public class PauseGUI : MonoBehaviour
         // Restores time before returning to the menu, because this panel can be left while time is
         // stopped.
         Time.timeScale = 1;
+        CancelInvoke("StopTime");
         SoundsManager.instance.PlayButtonAudio();
         PlayerPrefs.SetInt(Constant.ResumeGame, 0);
         GUIManager.instance.ShowMainMenuGUI();

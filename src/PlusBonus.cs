@@ -10,6 +10,7 @@ public class PlusBonus : MonoBehaviour
 {
     RowObject rowObject;
     int CurentTurn;
+    bool IsTaken;
     int MaxTurn = 9;
     float LastPosY = 0.25F;
     // Use this for initialization
@@ -38,8 +39,10 @@ public class PlusBonus : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D coll)
     {
-        if (coll.transform.parent.tag == "Ball")
+        // Only the first ball through takes the pickup; it stays until the delayed destroy.
+        if (coll.transform.parent.tag == "Ball" && !IsTaken)
         {
+            IsTaken = true;
             // Ammo and the cannon's extra count rise together so the cannon display matches the
             // ammo.
             ShootHandler.instance.ammos++;

@@ -9,6 +9,7 @@ public class Pluse5Bonous : MonoBehaviour
 {
     RowObject rowObject;
     int CurentTurn;
+    bool IsTaken;
     int MaxTurn = 9;
     // Use this for initialization
     void Start()
@@ -36,8 +37,10 @@ public class Pluse5Bonous : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D coll)
     {
-        if (coll.transform.parent.tag == "Ball")
+        // Only the first ball through takes the pickup; it stays until the delayed destroy.
+        if (coll.transform.parent.tag == "Ball" && !IsTaken)
         {
+            IsTaken = true;
             ShootHandler.instance.ammos += 5;
             CanonClock.Instance.ExtraAdd += 5;
             CanonClock.Instance.UpdateCanonTopBalls();

@@ -37,4 +37,9 @@ public class ShakingEffect : MonoBehaviour {
 		originalPosition	=	rectTransform.anchoredPosition;
 		StartCoroutine(StartEffect());
 	}
+
+	void OnDisable () {
+		// Back to the centre, so the next enable does not take a shaken position as its centre.
+		rectTransform.anchoredPosition	=	originalPosition;
+	}
 }

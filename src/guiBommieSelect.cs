@@ -31,7 +31,8 @@ public class guiBommieSelect : MonoBehaviour {
         Time.timeScale = 0f;
     }
     void OnDisable () {
-
+        // Closing before the pause is due drops it, so play is not frozen behind a closed screen.
+        CancelInvoke ("StopTime");
     }
 
     public void Activate () { gameObject.SetActive (true); }

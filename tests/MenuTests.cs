@@ -204,6 +204,16 @@ public class MenuTests : SceneTest
 		Wait(0.8f);
 		Assert.False(Obj("Pause").activeSelf);
 		Assert.True(row.position.y < y);
+		// closed, or left for the menu, before the pause is due: time keeps running
+		Open(Obj("Pause"));
+		Find<PauseGUI>().OnCloseButtonClick();
+		Wait(1);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(Obj("Pause").activeSelf);
+		Open(Obj("Pause"));
+		Find<PauseGUI>().onHomeButtonClick();
+		Wait(1);
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
@@ -308,6 +318,11 @@ public class MenuTests : SceneTest
 		Host.RunFrames(1);
 		Assert.Equal(1.5f, c.transform.position.x, 3);
 		Assert.Equal(y, c.transform.position.y);
+		// opened in play and closed before its pause is due: time keeps running
+		Open(Gm.BoomieSelectObj);
+		Find<guiBommieSelect>().OnCloseButtonClick();
+		Wait(1);
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
@@ -339,6 +354,11 @@ public class MenuTests : SceneTest
 		Assert.Equal(0f, Time.timeScale);
 		Find<InApp>().OnCloseButtonClick();
 		Assert.Equal(1f, Time.timeScale);
+		Menu.OnBuyCoin();
+		Wait(0.3f);
+		Find<InApp>().OnCloseButtonClick();
+		Wait(1);
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
@@ -357,6 +377,15 @@ public class MenuTests : SceneTest
 		o.OnBuyButtonClick();
 		Assert.False(o.gameObject.activeSelf);
 		Assert.True(Gm.InAppObj.activeSelf);
+		// the shop closed at once: neither screen's pause comes later
+		Find<InApp>().OnCloseButtonClick();
+		Wait(1);
+		Assert.Equal(1f, Time.timeScale);
+		Open(o.gameObject);
+		o.OnCloseButtonClick();
+		Wait(1);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(o.gameObject.activeSelf);
 	}
 
 	[Fact]
