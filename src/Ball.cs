@@ -131,7 +131,7 @@ public class Ball : MonoBehaviour
                 rigidBody.velocity = rigidBody.velocity * 1.1f;
             } else {
                 // Clamp to the fast speed, keeping the direction.
-                rigidBody.velocity = rigidBody.velocity.normalized * (float)ShootHandler.instance.Fastvelocity;
+                rigidBody.velocity = rigidBody.velocity.normalized * ShootHandler.instance.Fastvelocity;
             }
 
         } else if (!ShootHandler.instance.IsFastForward && rigidBody && !returningToPointer) {
@@ -248,7 +248,7 @@ public class Ball : MonoBehaviour
         Vector3 ballPosition = originalball.transform.position;
         Destroy (originalball);
 
-        GameObject newBall = (GameObject)Instantiate (ShopHandler.instance.shopItemToUse.gameObject);
+        GameObject newBall = Instantiate (ShopHandler.instance.shopItemToUse.gameObject);
         newBall.transform.SetParent (gameObject.transform);
         newBall.transform.position = ballPosition;
         newBall.transform.localScale = ShopHandler.instance.shopItemToUse.originalScale;
@@ -325,7 +325,7 @@ public class Ball : MonoBehaviour
 
             IsHyperFinish = true;
             if (GameManager.instance.gameState == GameManager.GameState.game) {
-                GameObject newBall = (GameObject)Instantiate (gameObject, transform.position, Quaternion.identity);
+                GameObject newBall = Instantiate (gameObject, transform.position, Quaternion.identity);
                 Ball nBall = newBall.GetComponent<Ball> ();
                 nBall.IsHyperFinish = true;
                 nBall.transform.SetParent (BallsContainer.instance.transform);
@@ -366,7 +366,7 @@ public class Ball : MonoBehaviour
                 // Turbo spawns three copies at this spot, each tinted by its index and sent in a
                 // random direction.
                 for (int i = 0; i < 3; i++) {
-                    GameObject newBall = (GameObject)Instantiate (gameObject, transform.position, Quaternion.identity);
+                    GameObject newBall = Instantiate (gameObject, transform.position, Quaternion.identity);
                     Ball nBall = newBall.GetComponent<Ball> ();
                     nBall.IsHyperFinish = true;
                     nBall.transform.SetParent (BallsContainer.instance.transform);

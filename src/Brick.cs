@@ -510,11 +510,11 @@ public class Brick : MonoBehaviour
 		if(GameManager.instance.BoomPartCount == 1)
         {
 			GameManager.instance.BoomPartCount = 0;
-			GameObject Go = Instantiate (RedPartObj, this.transform.position, Quaternion.identity);
+			Instantiate (RedPartObj, this.transform.position, Quaternion.identity);
         } else
         {
 			GameManager.instance.BoomPartCount = 1;
-			GameObject Go = Instantiate (WhitePartObj, this.transform.position, Quaternion.identity);
+			Instantiate (WhitePartObj, this.transform.position, Quaternion.identity);
         }
 	}
 
@@ -639,7 +639,7 @@ public class Brick : MonoBehaviour
 				
 				// Remaining life as a percent of starting life: 30 of 100 gives 30, so sprite
 				// index 2; 60 gives index 1. The list needs at least three sprites.
-				float ch = (life * 100f) / (float)lifelast;
+				float ch = (life * 100f) / lifelast;
 
 				if (ch <= 40f) {
 					// Sprite swaps and hit effects happen only when the sprite changes, once per

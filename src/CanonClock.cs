@@ -66,7 +66,7 @@ public class CanonClock : MonoBehaviour
 		
 		// Share returned, as a percent of ammo. 5 of 10 returned gives 50, so empty part 50 and
 		// target 1.0; all returned gives target 0.
-		float FilledPart = ((float)BallReturnCount * 100) / (float)ShootHandler.instance.ammos;
+		float FilledPart = ((float)BallReturnCount * 100) / ShootHandler.instance.ammos;
 		float EmptyPart = 100 - FilledPart;
 
 

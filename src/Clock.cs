@@ -187,7 +187,7 @@ public class Clock : MonoBehaviour {
     private void InstantiateDestroyParticle()
     {
         GameManager.instance.BoomPartCount = 0;
-        GameObject tempParticles = Instantiate(RedPartObj, transform.position, Quaternion.identity) as GameObject;
+        Instantiate(RedPartObj, transform.position, Quaternion.identity);
     }
 
     IEnumerator DestroyObject()

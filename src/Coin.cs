@@ -172,7 +172,7 @@ public class Coin : MonoBehaviour
 
     private void InstantiateDestroyParticle()
     {
-        GameObject tempParticles = Instantiate(YellowPartObj, transform.position, Quaternion.identity) as GameObject;
+        GameObject tempParticles = Instantiate(YellowPartObj, transform.position, Quaternion.identity);
         // PlayerPrefs.GetInt returns 0 for a missing key, so the particle is muted until
         // Exp_status is set to a non-zero value.
         if (PlayerPrefs.GetInt("Exp_status") == 0)
@@ -208,7 +208,6 @@ public class Coin : MonoBehaviour
 
     IEnumerator StickyEffectRun(Ball ArgBall)
     {
-        int AddCoin = life;
         yield return new WaitForSeconds(1f);
         life = 0;
         UpdateLifeText();

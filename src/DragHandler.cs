@@ -48,7 +48,7 @@ public class DragHandler : MonoBehaviour {
     {
 
         // A zero direction makes this a point test, used to block drags that start on an Obstacle.
-        RaycastHit2D hit = Physics2D.Raycast((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
+        RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
         bool Isobstacals = false;
         if (hit.collider != null)
         {

@@ -36,7 +36,7 @@ public class GUIrush : MonoBehaviour
         // Splits the value into two digits. For example, 37 gives 3 and 7. The float remainder of
         // about 7.000001 rounds to "7" through the "0" format.
         int ball1 = Constant.RushBalls / 10;
-        float ball2 = ((float)Constant.RushBalls / 10f - ball1) * 10f;
+        float ball2 = (Constant.RushBalls / 10f - ball1) * 10f;
         TXTballs.text = ball1.ToString();
         TXTballs2.text = ball2.ToString("0");
         yield return new WaitForSeconds(1f);

@@ -20,7 +20,7 @@ public class GUIslotFinish : MonoBehaviour
 
     void ObjectDeactive()
     {
-        gameObject.SetActive(false); ;
+        gameObject.SetActive(false);
         MainMenuGUI.instance.gameObject.SetActive(true);
 
     }

@@ -106,12 +106,12 @@ public class Gift : MonoBehaviour {
         if (GameManager.instance.BoomPartCount == 1)
         {
             GameManager.instance.BoomPartCount = 0;
-            GameObject hitParticle = (GameObject)Instantiate(RedPartObj, transform.position, Quaternion.identity);
+            Instantiate(RedPartObj, transform.position, Quaternion.identity);
         }
         else
         {
             GameManager.instance.BoomPartCount = 1;
-            GameObject hitParticle1 = (GameObject)Instantiate(WhitePartObj, transform.position, Quaternion.identity);
+            Instantiate(WhitePartObj, transform.position, Quaternion.identity);
         }
     }
 	void saveDataInFile()

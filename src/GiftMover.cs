@@ -15,7 +15,7 @@ public class GiftMover : MonoBehaviour {
 	}
 	public void DestryFromGame()
 	{
-		GameObject hitParticle = (GameObject)Instantiate (ParticleObj, transform.position, Quaternion.identity);
+		Instantiate (ParticleObj, transform.position, Quaternion.identity);
 		Destroy (gameObject);
 	}
 

@@ -30,7 +30,7 @@ public class HelpLine : MonoBehaviour {
 	{
 		// Fades linearly with score; with 4900, a score of 2450 gives half alpha. Lerp clamps
 		// beyond the limit.
-		float ratio = (float)ScoreHandler.instance.score / (float)GameManager.instance.hideHelpLineAfterXScore;
+		float ratio = (float)ScoreHandler.instance.score / GameManager.instance.hideHelpLineAfterXScore;
 		Color lineColor = Color.Lerp (helpLineBaseColor, helpLineHiddenAlphaColor, ratio);
 		return lineColor;
 	}

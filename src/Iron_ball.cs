@@ -70,7 +70,7 @@ public class Iron_ball : MonoBehaviour
             ArgObj.GetComponent<Ball>().IsHyperFinish = true;
             // The clone copies whatever object is named "Ball" in the scene and appears at this
             // pickup's position.
-            GameObject ball_gameobject = GameObject.Instantiate(GameObject.Find("Ball"), this.transform.position, Quaternion.identity) as GameObject;
+            GameObject ball_gameobject = GameObject.Instantiate(GameObject.Find("Ball"), this.transform.position, Quaternion.identity);
             Ball ball = ball_gameobject.GetComponent<Ball>();
             ball.transform.SetParent(BallsContainer.instance.transform);
             ball.IsHyperFinish = true;
@@ -111,6 +111,6 @@ public class Iron_ball : MonoBehaviour
     {
 
         GameManager.instance.BoomPartCount = 0;
-        GameObject IronballPart = GameObject.Instantiate(RedPartObj, transform.position, Quaternion.identity);
+        GameObject.Instantiate(RedPartObj, transform.position, Quaternion.identity);
     }
 }

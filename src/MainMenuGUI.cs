@@ -22,7 +22,6 @@ public class MainMenuGUI : MonoBehaviour
     public GameObject Bonus_obj;
     public GameObject FirstTapGuideObj;
     public SpriteRenderer OriginalCanon;
-    TimeSpan tttte;
     public GUIslot SlotScript;
     public GameObject BTFreeCoins, BTBonus;
     public Animator AnimBonus;
@@ -90,7 +89,7 @@ public class MainMenuGUI : MonoBehaviour
         if (IsBonusAvailableYes)
         {
             this.Bonus_obj.SetActive(false);
-            this.change_bonusImage.sprite = bonus_y; ;
+            this.change_bonusImage.sprite = bonus_y;
         }
 
        
@@ -274,8 +273,6 @@ public class MainMenuGUI : MonoBehaviour
         PlayerPrefs.SetInt("First Time Bomus give", 10);
         IsBonusAvailableYes = false;
         SoundsManager.instance.PlayButtonAudio();
-
-        int random_bonus_number = ScoreHandler.instance.secondaryScore;
 
         // Restarts the two-hour window from this moment.
         StoreTimeNow();

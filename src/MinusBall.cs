@@ -136,15 +136,15 @@ public class MinusBall : MonoBehaviour
         // minusNo 4 has no text prefab here.
         if (minusNo == 1)
         {
-            GameObject plusminus = (GameObject)Instantiate(Resources.Load("Ballminus3"), transform.position, Quaternion.identity);
+            Instantiate(Resources.Load("Ballminus3"), transform.position, Quaternion.identity);
         }
         else if (minusNo == 2)
         {
-            GameObject plusminus = (GameObject)Instantiate(Resources.Load("Ballminus7"), transform.position, Quaternion.identity);
+            Instantiate(Resources.Load("Ballminus7"), transform.position, Quaternion.identity);
         }
         else if (minusNo == 3)
         {
-            GameObject plusminus = (GameObject)Instantiate(Resources.Load("Ballminus15"), transform.position, Quaternion.identity);
+            Instantiate(Resources.Load("Ballminus15"), transform.position, Quaternion.identity);
         }
     }
     void OnContinueCall()

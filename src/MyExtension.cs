@@ -13,7 +13,6 @@ using UnityEngine;
         public static float RoundTo376(this  float value)
         {
             // Midpoints round to even: 188 gives 0, 564 gives 752.
-            var newvalue = (float)Math.Round(value / 376d) * 376f;
-            return newvalue;
+            return (float)Math.Round(value / 376d) * 376f;
         }
 }

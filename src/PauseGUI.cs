@@ -111,7 +111,7 @@ public class PauseGUI : MonoBehaviour
 	public void Exp_bt_off(){
 		PlayerPrefs.SetInt("Exp_status",1);
         exp_on.SetActive(true);
-        exp_off.SetActive(false);;
+        exp_off.SetActive(false);
     }
 
     /// <summary>

@@ -62,7 +62,7 @@ public class PlusBonus : MonoBehaviour
     }
     void InstantiatePlusOneText()
     {
-        GameObject plus = (GameObject)Instantiate(Resources.Load("BallPlus1"), transform.position, Quaternion.identity);
+        Instantiate(Resources.Load("BallPlus1"), transform.position, Quaternion.identity);
     }
     void OnContinueCall()
     {

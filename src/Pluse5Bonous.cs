@@ -61,7 +61,7 @@ public class Pluse5Bonous : MonoBehaviour
 
     void InstantiatePlusOneText()
     {
-        GameObject plus = (GameObject)Instantiate(Resources.Load("BallPlus1"), transform.position, Quaternion.identity);
+        Instantiate(Resources.Load("BallPlus1"), transform.position, Quaternion.identity);
     }
 
     void OnContinueCall()
