@@ -331,8 +331,8 @@ public class Ball : MonoBehaviour
                 nBall.transform.SetParent (BallsContainer.instance.transform);
 
                 if (nBall.rigidBody.GetComponent<SpriteRenderer> ()) {
-                    float cR = ((float)20) / 255;
-                    float cG = ((float)147) / 255;
+                    float cR = 20f / 255;
+                    float cG = 147f / 255;
                     // Color channels run 0 to 1, so 255 acts as full red and full alpha.
                     nBall.rigidBody.GetComponent<SpriteRenderer> ().color = new Color (255, cR, cG, 255);
                 }

@@ -393,7 +393,7 @@ public class Brick : MonoBehaviour
 		// With score 10 and life 5: t = 0.5 - 0.1 = 0.4 toward the max-life colour.
 		float t = (float)life / TotalLife;
 
-		t = t - (float)1 / TotalLife;
+		t = t - 1f / TotalLife;
 
 
 		Color TargetColor = Color.Lerp (Color2, Color1, t);

@@ -70,7 +70,7 @@ public class GameManager : MonoBehaviour {
             PlayerPrefs.SetString (Constant.AppsflyeShare, "No");
             PlayerPrefs.SetString (Constant.AppsflyerRate, "No");
         }
-        Screen.sleepTimeout = (-1);
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Application.runInBackground = true;
 
         SelectedBoomie = PlayerPrefs.GetInt(Constant.Prefs_BOOMIE_CURENT,0);
