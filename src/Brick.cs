@@ -385,8 +385,8 @@ public class Brick : MonoBehaviour
 		
 	Color getTargetColorBasedOnLife()
     {
-		Color Color1 = ColorsManager.instance.brickColorOnMaxLife;
-		Color Color2 = ColorsManager.instance.brickColorOnMinLife;
+		Color maxLifeColor = ColorsManager.instance.brickColorOnMaxLife;
+		Color minLifeColor = ColorsManager.instance.brickColorOnMinLife;
 
 		int TotalLife = ScoreHandler.instance.score; 
 
@@ -396,7 +396,7 @@ public class Brick : MonoBehaviour
 		t = t - 1f / TotalLife;
 
 
-		Color TargetColor = Color.Lerp (Color2, Color1, t);
+		Color TargetColor = Color.Lerp (minLifeColor, maxLifeColor, t);
 		return TargetColor;
     }
 
@@ -444,29 +444,29 @@ public class Brick : MonoBehaviour
 	/// </summary>
 	IEnumerator LargeBrickBoom()
 	{
-		float AddXX = 0.03f;
+		float ShakeOffset = 0.03f;
 		OriginalPosition = spriteRenderer.gameObject.transform.localPosition;
 
 		Vector3 TempMovePos = OriginalPosition;
-		TempMovePos.x += AddXX;
+		TempMovePos.x += ShakeOffset;
 		StartCoroutine (MoveOverTime (spriteRenderer.gameObject, TempMovePos, 0.1f));
 
 		yield return new WaitForSeconds (0.1f);
 
 		TempMovePos = OriginalPosition;
-		TempMovePos.x -= AddXX;
+		TempMovePos.x -= ShakeOffset;
 		StartCoroutine (MoveOverTime (spriteRenderer.gameObject, TempMovePos, 0.1f));
 
 		yield return new WaitForSeconds (0.1f);
 
 		TempMovePos = OriginalPosition;
-		TempMovePos.x += AddXX;
+		TempMovePos.x += ShakeOffset;
 		StartCoroutine (MoveOverTime (spriteRenderer.gameObject, TempMovePos, 0.1f));
 
 		yield return new WaitForSeconds (0.1f);
 
 		TempMovePos = OriginalPosition;
-		TempMovePos.x -= AddXX;
+		TempMovePos.x -= ShakeOffset;
 		StartCoroutine (MoveOverTime (spriteRenderer.gameObject, TempMovePos, 0.1f));
 
 		yield return new WaitForSeconds (0.1f);
@@ -520,8 +520,8 @@ public class Brick : MonoBehaviour
 
 	void InstantiateDestroyParticleLongBrick()
 	{
-		GameObject TEmpObj = Instantiate (Resources.Load ("BlastLongBrick"), this.transform.position, Quaternion.identity) as GameObject;
-		Destroy (TEmpObj, 5.0f);
+		GameObject TempObj = Instantiate (Resources.Load ("BlastLongBrick"), this.transform.position, Quaternion.identity) as GameObject;
+		Destroy (TempObj, 5.0f);
 	}
 
 	void InstantiateSingleCoin()
@@ -540,8 +540,8 @@ public class Brick : MonoBehaviour
 
 	void InstantiateHitParticleLongBrick()
 	{
-		GameObject TEmpObj = Instantiate (Resources.Load ("HitLongBrick"), this.transform.position, Quaternion.identity) as GameObject;
-		Destroy (TEmpObj, 5.0f);
+		GameObject TempObj = Instantiate (Resources.Load ("HitLongBrick"), this.transform.position, Quaternion.identity) as GameObject;
+		Destroy (TempObj, 5.0f);
 	}
 
     void DisableHitParticleLongBrick()
@@ -639,16 +639,16 @@ public class Brick : MonoBehaviour
 				
 				// Remaining life as a percent of starting life: 30 of 100 gives 30, so sprite
 				// index 2; 60 gives index 1. The list needs at least three sprites.
-				float ch = (life * 100f) / lifelast;
+				float lifePercent = (life * 100f) / lifelast;
 
-				if (ch <= 40f) {
+				if (lifePercent <= 40f) {
 					// Sprite swaps and hit effects happen only when the sprite changes, once per
 					// stage.
 					if (spriteRenderer.sprite != splongbrick [2]) {
 						spriteRenderer.sprite = splongbrick [2];
 						InstantiateHitParticleLongBrick ();
 					}
-				} else if (ch <= 70f) {
+				} else if (lifePercent <= 70f) {
 					if (spriteRenderer.sprite != splongbrick [1]) {
 						spriteRenderer.sprite = splongbrick [1];
 						InstantiateHitParticleLongBrick ();

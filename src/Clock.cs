@@ -9,7 +9,7 @@ public class Clock : MonoBehaviour {
     private RowObject rowObject;
     bool IsDeath;
     public GameObject RedPartObj;
-    int CurentTurn;
+    int CurrentTurn;
     int MaxTurn = 11;
     public int lifelast;
     public int life;
@@ -75,9 +75,9 @@ public class Clock : MonoBehaviour {
 
     void OnUpdateRow()
     {
-        CurentTurn++;
+        CurrentTurn++;
         // With MaxTurn 11, the block goes on the 12th row update.
-        if (CurentTurn > MaxTurn)
+        if (CurrentTurn > MaxTurn)
         {
             StartCoroutine(DestroyObject());
         }

@@ -49,17 +49,17 @@ public class DragHandler : MonoBehaviour {
 
         // A zero direction makes this a point test, used to block drags that start on an Obstacle.
         RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
-        bool Isobstacals = false;
+        bool IsObstacle = false;
         if (hit.collider != null)
         {
             if (hit.collider.tag == "Obstacle")
             {
-                Isobstacals = true;
+                IsObstacle = true;
             }
         }
 
         // A drag starts only on a press with no tutorial, pause, opsyObj or in-app panel open.
-        if(Input.GetMouseButtonDown(0) && !Isobstacals && !GameManager.instance.TutorialObj.activeSelf && !GameManager.instance.PauseObj.activeSelf && !GameManager.instance.opsyObj.activeSelf && !GameManager.instance.InAppObj.activeSelf)
+        if(Input.GetMouseButtonDown(0) && !IsObstacle && !GameManager.instance.TutorialObj.activeSelf && !GameManager.instance.PauseObj.activeSelf && !GameManager.instance.opsyObj.activeSelf && !GameManager.instance.InAppObj.activeSelf)
         {
             Vector2 mousePoint = Input.mousePosition;
             Vector3 worldPoint = Camera.main.ScreenToWorldPoint(new Vector3(mousePoint.x, mousePoint.y, 0));

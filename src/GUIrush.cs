@@ -35,10 +35,10 @@ public class GUIrush : MonoBehaviour
         Constant.RushBalls = Random.Range(20, 50 + 1);
         // Splits the value into two digits. For example, 37 gives 3 and 7. The float remainder of
         // about 7.000001 rounds to "7" through the "0" format.
-        int ball1 = Constant.RushBalls / 10;
-        float ball2 = (Constant.RushBalls / 10f - ball1) * 10f;
-        TXTballs.text = ball1.ToString();
-        TXTballs2.text = ball2.ToString("0");
+        int tens = Constant.RushBalls / 10;
+        float units = (Constant.RushBalls / 10f - tens) * 10f;
+        TXTballs.text = tens.ToString();
+        TXTballs2.text = units.ToString("0");
         yield return new WaitForSeconds(1f);
         MainMenuGUI.instance.ActiveSuperRushOnAds();
     }
@@ -48,10 +48,10 @@ public class GUIrush : MonoBehaviour
         while (true)
         {
             // The tens digit runs 2 to 5 to match the range of the real roll.
-            int TempBalls1 = Random.Range(2, 5 + 1);
-            int TempBalls2 = Random.Range(0, 9 + 1);
-            TXTballs.text = TempBalls1.ToString();
-            TXTballs2.text = TempBalls2.ToString();
+            int TempTens = Random.Range(2, 5 + 1);
+            int TempUnits = Random.Range(0, 9 + 1);
+            TXTballs.text = TempTens.ToString();
+            TXTballs2.text = TempUnits.ToString();
             yield return new WaitForSeconds(0.1f);
         }
     }

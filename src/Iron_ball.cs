@@ -8,7 +8,7 @@ using UnityEngine;
 public class Iron_ball : MonoBehaviour
 {
     RowObject rowObject;
-    int CurentTurn;
+    int CurrentTurn;
     int MaxTurn = 11;
     public GameObject RedPartObj;
     GameObject ironballobj;
@@ -53,10 +53,10 @@ public class Iron_ball : MonoBehaviour
 
     void OnUpdateRow()
     {
-        CurentTurn++;
+        CurrentTurn++;
 
         // With MaxTurn 11 the pickup is removed on the 12th row update.
-        if (CurentTurn > MaxTurn)
+        if (CurrentTurn > MaxTurn)
             StartCoroutine(DestroyObject());
     }
 

@@ -57,7 +57,7 @@ public class MainMenuGUI : MonoBehaviour
             PlayerPrefs.SetInt("music_status", 1);
         }
 
-        StartCoroutine("callAfter15Second");
+        StartCoroutine("RefreshBonusEverySecond");
         SoundCheck();
         // Reports the score one second after the menu appears rather than during OnEnable.
         this.Invoke("OnAddScoreToLeaderBorad", 1f);
@@ -415,11 +415,10 @@ public class MainMenuGUI : MonoBehaviour
 
 
     /// <summary>
-    /// Despite the name, this re-checks every second and starts a fresh copy of itself. The loop
-    /// only runs while the bonus is in the claimed state, and it ends when the object is
-    /// deactivated.
+    /// Re-checks every second by starting a fresh copy of itself. The loop only runs while the
+    /// bonus is in the claimed state, and it ends when the object is deactivated.
     /// </summary>
-    IEnumerator callAfter15Second()
+    IEnumerator RefreshBonusEverySecond()
     {
         if (PlayerPrefs.GetInt("First Time Bomus give") == 10)
         {
@@ -440,7 +439,7 @@ public class MainMenuGUI : MonoBehaviour
                 SetFreeCoins();
             }
             yield return new WaitForSeconds(1f);
-            StartCoroutine("callAfter15Second");
+            StartCoroutine("RefreshBonusEverySecond");
         }
     }
 }

@@ -10,7 +10,7 @@ public class MinusBall : MonoBehaviour
 {
 
     RowObject rowObject;
-    int Minus3Counter;
+    int CurrentTurn;
     public SpriteRenderer minusImage;
     public Sprite minus_3;
     public Sprite minus_7;
@@ -62,9 +62,9 @@ public class MinusBall : MonoBehaviour
     }
     void OnUpdateRow()
     {
-        Minus3Counter++;
+        CurrentTurn++;
         // With MaxTurn 4 the pickup expires on the 5th row update; with 3, on the 4th.
-        if (Minus3Counter > MaxTurn)
+        if (CurrentTurn > MaxTurn)
             StartCoroutine(DestroyObject(false));
     }
 
@@ -79,11 +79,11 @@ public class MinusBall : MonoBehaviour
             }
          
 
-            Reduce3Ball();
+            ReduceBalls();
             StartCoroutine(DestroyObject(true));
         }
     }
-    void Reduce3Ball()
+    void ReduceBalls()
     {
 
         // Ammo never drops below 1: with 5 ammo, minus 7 leaves 1, while with 20 ammo it leaves
@@ -119,18 +119,18 @@ public class MinusBall : MonoBehaviour
                 break;
         }
     }
-    IEnumerator DestroyObject(bool checkk)
+    IEnumerator DestroyObject(bool showText)
     {
         yield return new WaitForEndOfFrame();
         yield return new WaitForFixedUpdate();
         // Only a hit shows the floating text; expiry removes the pickup without it.
-        if (checkk)
+        if (showText)
         {
-            InstantiateMinusThreeText();
+            InstantiateMinusText();
         }
         rowObject.DestroySelf();
     }
-    void InstantiateMinusThreeText()
+    void InstantiateMinusText()
     {
 
         // minusNo 4 has no text prefab here.

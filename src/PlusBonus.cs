@@ -9,7 +9,7 @@ using UnityEngine;
 public class PlusBonus : MonoBehaviour
 {
     RowObject rowObject;
-    int CurentTurn;
+    int CurrentTurn;
     bool IsTaken;
     int MaxTurn = 9;
     float LastPosY = 0.25F;
@@ -31,7 +31,7 @@ public class PlusBonus : MonoBehaviour
     }
     void OnUpdateRow()
     {
-        CurentTurn++;
+        CurrentTurn++;
         if (transform.position.y <= LastPosY)
             StartCoroutine(DestroyObject());
     }

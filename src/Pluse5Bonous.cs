@@ -8,7 +8,7 @@ using UnityEngine;
 public class Pluse5Bonous : MonoBehaviour
 {
     RowObject rowObject;
-    int CurentTurn;
+    int CurrentTurn;
     bool IsTaken;
     int MaxTurn = 9;
     // Use this for initialization
@@ -29,8 +29,8 @@ public class Pluse5Bonous : MonoBehaviour
     }
     void OnUpdateRow()
     {
-        CurentTurn++;
-        if (CurentTurn > MaxTurn)
+        CurrentTurn++;
+        if (CurrentTurn > MaxTurn)
             StartCoroutine(DestroyObject());
     }
 

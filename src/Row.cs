@@ -29,28 +29,28 @@ public class Row : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		bool IfTutorialActive = false;
-		bool IfPauseActive = false;
-		bool IfOpsyActive = false;
-		bool IfInAppActive = false;
-		// Each flag is true when its panel is hidden; rows slide only when all four are hidden.
+		bool IsTutorialHidden = false;
+		bool IsPauseHidden = false;
+		bool IsOpsyHidden = false;
+		bool IsInAppHidden = false;
+		// Rows slide only when all four panels are hidden.
 		if (!(GameManager.instance.TutorialObj.activeSelf))
 		{   
-			IfTutorialActive = true;
+			IsTutorialHidden = true;
 		}
 		if (!(GameManager.instance.PauseObj.activeSelf))
 		{
-			IfPauseActive = true;
+			IsPauseHidden = true;
 		}
 		if (!(GameManager.instance.opsyObj.activeSelf))
 		{
-			IfOpsyActive = true;
+			IsOpsyHidden = true;
 		}
 		if (!(GameManager.instance.InAppObj.activeSelf))
 		{
-			IfInAppActive = true;
+			IsInAppHidden = true;
 		}
-        if (RowsManager.instance.IsShootStart && GameManager.instance.gameState == GameManager.GameState.game && IfTutorialActive && IfPauseActive && IfOpsyActive && IfInAppActive)
+        if (RowsManager.instance.IsShootStart && GameManager.instance.gameState == GameManager.GameState.game && IsTutorialHidden && IsPauseHidden && IsOpsyHidden && IsInAppHidden)
         {
             Vector3 Pos = new Vector3(transform.localPosition.x, transform.localPosition.y - 1f, transform.localPosition.z);
 			// Lerping toward a point always one unit lower gives a steady downward drift.
@@ -122,15 +122,15 @@ public class Row : MonoBehaviour
 
 	public bool ContainsBrick()
 	{
-		bool flag = false;
+		bool hasBrick = false;
 		foreach (RowObject rowObject in rowObjects)
 		{
 			if (rowObject.objectType == RowObject.ObjectType.BRICK)
 			{
-				flag = true;
+				hasBrick = true;
 			}
 		}
-		return flag;
+		return hasBrick;
 	}
 
 	public void DestroyThisRow()
